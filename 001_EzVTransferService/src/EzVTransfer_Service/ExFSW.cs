@@ -1,0 +1,229 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Threading;
+using OBVOVO.EZVTransfer.Core;
+using System.ComponentModel;
+
+namespace OBVOVO.EZVTransfer.Service
+{
+    public class ExFSW : FileSystemWatcher
+    {
+        public delegate void CompleteHandler(object sender, FileSystemEventArgs e);
+        public event CompleteHandler CreatedComplete;
+        public event CompleteHandler ChangedComplete;
+        public event CompleteHandler RenamedComplete;
+
+        List<FileSystemEventArgs> _queue = new List<FileSystemEventArgs>();
+
+        Thread _thread;
+        bool _run;
+        int _sleep = 2000;
+        object _tag;
+
+        public ExFSW()
+        {
+            _addEvents();
+        }
+
+        public ExFSW(string path)
+            : base(path)
+        {
+            _addEvents();
+        }
+
+        public ExFSW(string path, string filter)
+            : base(path, filter)
+        {
+            _addEvents();
+        }
+
+        public new bool EnableRaisingEvents
+        {
+            set
+            {
+                _run = value;
+                if (value)
+                {
+                    if (_thread != null && _thread.IsAlive)
+                    {
+                        _thread.Abort();
+                    }
+
+                    _thread = new Thread(_watch);
+                    _thread.IsBackground = false;
+                    _thread.Start();
+                }
+                else if (_thread != null && _thread.IsAlive)
+                {
+                    _thread.Abort();
+                }
+                base.EnableRaisingEvents = value;
+            }
+            get { return base.EnableRaisingEvents; }
+        }
+
+        public FileSystemEventArgs[] FileQueue
+        {
+            get
+            {
+                FileSystemEventArgs[] r = null;
+                if (_queue.Count > 0)
+                {
+                    r = new FileSystemEventArgs[_queue.Count];
+                    _queue.CopyTo(r);
+                }
+
+                return r;
+            }
+        }
+
+        public int SleepDuration
+        {
+            set
+            {
+                if (value < 1)
+                {
+                    throw new ArgumentException("SleepDuration darf nicht kleiner als eins sein.", "SleepDuration");
+                }
+
+                _sleep = value;
+            }
+            get { return _sleep; }
+        }
+
+        public object Tag
+        {
+            set { _tag = value; }
+            get { return _tag; }
+        }
+
+        private void _addEvents()
+        {
+            Changed += _changed;
+            Renamed += _renamed;
+            Created += _created;
+            Error += _error;
+        }
+        
+        private void _watch()
+        {
+            int i, t;
+            FileSystemEventArgs o;
+            int delay = UserConfig.GetInstance().WatchDelay * 1000;
+            while (_run)
+            {
+                for (i = 0, t = _queue.Count; i < t; i++)
+                {
+                    System.Threading.Thread.Sleep(delay);
+                    o = _queue[i];
+                    try
+                    {
+                        File.Open(o.FullPath, FileMode.Open, FileAccess.Read, FileShare.None).Close();
+
+                        _queue.RemoveAt(i); i--; t--;
+
+                        Logger.Log(String.Format("fire complete event [{0}] for {1}", o.ChangeType, o.FullPath),
+                                   1, LC.ExFSW);
+
+                        switch (o.ChangeType)
+                        {
+                            case WatcherChangeTypes.Changed:
+                                if (this.ChangedComplete != null)
+                                {
+                                    this.ChangedComplete(this, o);
+                                }
+
+                                break;
+
+                            case WatcherChangeTypes.Created:
+                                if (this.CreatedComplete != null)
+                                {
+                                    this.CreatedComplete(this, o);
+                                }
+
+                                break;
+
+                            case WatcherChangeTypes.Renamed:
+                                if (this.RenamedComplete != null)
+                                {
+                                    this.RenamedComplete(this, o);
+                                }
+
+                                break;
+                        }
+                    }
+                    catch (FileNotFoundException e)
+                    {
+                        Logger.Log(e, "file not found: " + o.FullPath, LL.DEBUG, LT.MAIL,
+                            Logger.ExFSW.FILE_NOT_FOUND, LC.ExFSW);
+
+                        _queue.RemoveAt(i); i--; t--;
+                    }
+                    catch (IOException e)
+                    {
+                        Logger.Log(e, "cannot access file: " + o.FullPath, LL.DEBUG, LT.MAIL,
+                            Logger.ExFSW.IO_EXCEPTION, LC.ExFSW);
+                    }
+                    catch (Exception e)
+                    {
+                        Logger.Log(e, Logger.ExFSW.GENERAL_ERROR, LC.ExFSW);
+                        OnError(new ErrorEventArgs(e));
+                    }
+                }
+                
+                Thread.Sleep(_sleep);
+            }
+        }
+
+        private void _created(object sender, FileSystemEventArgs e)
+        {
+            Logger.Log("*ExFSW._created(): " + e.FullPath, LL.DEBUG, LT.MAIL,
+                       Logger.ExFSW.CREATED, LC.ExFSW);
+
+            _queue.Add(e);
+        }
+
+        private void _changed(object sender, FileSystemEventArgs e)
+        {
+            Logger.Log("*ExFSW._changed(): " + e.FullPath, LL.DEBUG, LT.MAIL,
+                       Logger.ExFSW.CHANGED, LC.ExFSW);
+
+            foreach (FileSystemEventArgs ex in _queue)
+            {
+                if (e.FullPath == ex.FullPath && e.ChangeType == ex.ChangeType)
+                {
+                    return;
+                }
+            }
+
+            _queue.Add(e);
+        }
+
+        private void _renamed(object sender, RenamedEventArgs e)
+        {
+            Logger.Log("*ExFSW._renamed(), Old=" + e.OldFullPath + ", New=" + e.FullPath, LL.DEBUG,
+                       LT.MAIL, Logger.ExFSW.RENAMED, LC.ExFSW);
+
+            _queue.Add(
+                new FileSystemEventArgs(WatcherChangeTypes.Renamed, new FileInfo(e.FullPath).DirectoryName, e.Name));
+        }
+
+        private void _error(object sender, ErrorEventArgs e)
+        {
+            Exception ex = e.GetException();
+            string info = "Error from FileSystemWatcher";
+            
+            if (ex is Win32Exception)
+            {
+                Win32Exception win32Ex = (Win32Exception)ex;
+                info += "(nativeErrorCode=" + win32Ex.NativeErrorCode;
+                info += ", errorCode=" + win32Ex.ErrorCode + ")";
+            }
+            Logger.Log(ex,
+                        info,
+                        LL.ERROR, LT.EVENTLOG,
+                        Logger.ExFSW.ON_ERROR, LC.ExFSW);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace OBVOVO.EZVTransfer.Service
+{
+    class WaitAction : IAction
+    {
+        private int _waitTime;
+
+        public WaitAction(int waitTime)
+        {
+            _waitTime = waitTime;
+        }
+
+        public ActionResult Run()
+        {
+            System.Threading.Thread.Sleep(_waitTime * 1000);
+
+            return ActionResult.Success;
+        }
+
+        public override bool Equals(object obj)
+        {
+            WaitAction obj2 = obj as WaitAction;
+            return obj2 != null && _waitTime == obj2._waitTime;         
+        }
+    }
+}

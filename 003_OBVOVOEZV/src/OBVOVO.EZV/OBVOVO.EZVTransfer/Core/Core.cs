@@ -1,0 +1,9 @@
+namespace OBVOVO.EZVTransfer.Core
+{
+   public class Core
+   {
+      public Core()
+      {
+      }
+   }
+}
