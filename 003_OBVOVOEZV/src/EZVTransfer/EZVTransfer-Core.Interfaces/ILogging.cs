@@ -8,6 +8,11 @@ namespace OBVOVO.EZVTransfer.Core
     public enum LC : short
     {
         /// <summary>
+        /// Keine Angabe
+        /// </summary>
+        None = 0,
+
+        /// <summary>
         /// DLL: EZVTransfer Core
         /// </summary>
         CoreConfig = 101,
@@ -42,6 +47,15 @@ namespace OBVOVO.EZVTransfer.Core
         /// </summary>
         CoreReorg = 107,
 
+        /// <summary>
+        /// DLL: EZVTransfer Core, Dateisystem (Sicherungsordner)
+        /// </summary>
+        FILESYSTEM = 108,
+
+        CryptingWentWrong = CoreCrypt,
+        FileAccessFailed = CoreConfig,
+        FTP = CoreFtpClientEx,
+
 
 
         /// <summary>
@@ -59,6 +73,10 @@ namespace OBVOVO.EZVTransfer.Core
         /// </summary>
         ServiceFileTransferAction = 203,
 
+        ExFSW = ServiceExFSW,
+        Service = ServiceManager,
+        ActionTransfer = ServiceFileTransferAction,
+
 
 
         /// <summary>
@@ -66,10 +84,14 @@ namespace OBVOVO.EZVTransfer.Core
         /// </summary>
         ConfigForm = 301,
 
+        ConfigGUI = ConfigForm,
+
         /// <summary>
         /// AUSGABE EXE: EZVTransferTransfer.exe, Modul: TransferControl
         /// </summary>
         TransferForm = 401,
+
+        FTPSend = TransferForm,
 
         /// <summary>
         /// Ausgabe EXE: EZVTransferReorg.exe, Modul: Reorg
@@ -80,6 +102,8 @@ namespace OBVOVO.EZVTransfer.Core
         /// DLL: EZVTransfer.UI.WinForms
         /// </summary>
         CoreGUIConfigControl = 501,
+
+        XML = CoreGUIConfigControl,
     }
 
     /// <summary>
@@ -109,7 +133,17 @@ namespace OBVOVO.EZVTransfer.Core
         /// Mittel (Stufe 1)
         /// </summary>
         [XmlEnum(Name = "default")]
-        Default = 1
+        Default = 1,
+
+        // Namen des Konfigurationsprogramms
+        Normal = Low,
+        Mittel = Medium,
+        Hoch = High,
+
+        // Namen des Dienstes: Fehler werden immer protokolliert, Details nur bei hoher Stufe
+        ERROR = Low,
+        INFO = Medium,
+        DEBUG = High
     }
 
     /// <summary>
@@ -130,6 +164,22 @@ namespace OBVOVO.EZVTransfer.Core
         /// <summary>
         /// Info
         /// </summary>
-        Info = 4
+        Info = 4,
+
+        // Namen des Dienstes
+        EVENTLOG = Error,
+        FILE = Warning,
+        MAIL = Info
+    }
+
+    /// <summary>
+    /// Ereignis-IDs des FTP-Clients (FtpClientEx).
+    /// </summary>
+    public enum LE : int
+    {
+        FTP_SIZE_CHECK_BEFORE_SENDING = 1,
+        OPERATION_OVERHEAD = 3,
+        OPERATION_FINAL = 4,
+        FILE_SAVE = 5
     }
 }

@@ -92,6 +92,16 @@ namespace OBVOVO.EZVTransfer.Core
             return _log(e, msg, LL.Low, LT.Error, id, cat);
         }
 
+        public static bool Log(Exception e, LT type, LC cat)
+        {
+            return _log(e, null, LL.Low, type, _DEF_ID, cat);
+        }
+
+        public static bool Log(Exception e, string msg, LT type, LC cat)
+        {
+            return _log(e, msg, LL.Low, type, _DEF_ID, cat);
+        }
+
         public static bool Log(string msg, LL lvl, LT type, int id, LC cat)
         {
             return _log(null, msg, lvl, type, id, cat);
@@ -169,5 +179,47 @@ namespace OBVOVO.EZVTransfer.Core
             _log(e.Exception, null, LL.Low, LT.Error, _DEF_ID, _DEF_CAT);
             _unhandled = false;
         }
+
+        #region Ereignis-IDs des Dienstes
+
+        /// <summary>IDs des Moduls ExFSW (EZVTransferServiceEx.exe).</summary>
+        public static class ExFSW
+        {
+            public const int FILE_NOT_FOUND = 2;
+            public const int IO_EXCEPTION = 3;
+            public const int GENERAL_ERROR = 4;
+            public const int CREATED = 5;
+            public const int CHANGED = 6;
+            public const int RENAMED = 7;
+            public const int ON_ERROR = 8;
+        }
+
+        /// <summary>IDs des Moduls FileTransferAction (EZVTransferServiceEx.exe).</summary>
+        public static class FileTransferAction
+        {
+            public const int EXECUTION = 1;
+            public const int FTP_EXECUTION_ERROR = 2;
+        }
+
+        /// <summary>IDs des Moduls ServiceTransfer (EZVTransferServiceEx.exe), wo vorhanden gleich dem Exit-Code 2020NN.</summary>
+        public static class ServiceTransfer
+        {
+            public const int CONFIG_LOAD_ERROR = 1;
+            public const int INVALID_TARGET_SERVER = 2;
+            public const int SERVICE_START = 3;
+            public const int SERVICE_STOP = 4;
+            public const int WATCHER_CHANGE = 5;
+            public const int REORG_START = 6;
+            public const int BACKUP_FOLDER_MISSING = 7;
+            public const int WATCH_FOLDER_MISSING = 8;
+            public const int WATCH_FOLDER_EQ_BACKUP_FOLDER = 9;
+            public const int ALREADY_WATCHED = 10;
+            public const int REORGE_FINISH = 11;
+            public const int REORG_ERROR = 12;
+            public const int REORG_RESULT = 13;
+            public const int DO_WORK_ABORT = 17;
+        }
+
+        #endregion
     }
 }

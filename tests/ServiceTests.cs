@@ -1,0 +1,128 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using OBVOVO.EZVTransfer.Core;
+using OBVOVO.EZVTransfer.Service;
+using Xunit;
+
+namespace OBVOVO.EZVTransfer.Tests
+{
+    public class ServiceTests
+    {
+        private static void dienst(ServiceTransfer dienst, string methode, params object[] args)
+        {
+            typeof(ServiceTransfer).GetMethod(methode, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dienst, args);
+        }
+
+        private static bool warte(Func<bool> bedingung, int sekunden)
+        {
+            for (DateTime ende = DateTime.Now.AddSeconds(sekunden); DateTime.Now < ende; Thread.Sleep(250))
+                if (bedingung())
+                    return true;
+            return bedingung();
+        }
+
+        [Fact]
+        public void Dienst_sendet_wartende_und_neue_Dateien_des_ueberwachten_Ordners()
+        {
+            string basis = Hilfe.NeuerOrdner();
+            DateiConfig dc = Hilfe.StaConfig(basis);
+            dc.OrdnerUeberwachen = true;
+            Hilfe.Einstellungen(UserConfig.SavePath, dc);
+            Hilfe.FtpLeeren();
+            Hilfe.Datei(dc.UeberwachterOrdner, "wartet.sta", ":20:WARTET\n");
+            Hilfe.Datei(dc.UeberwachterOrdner, "anderer.txt", "bleibt");
+
+            ServiceTransfer service = new ServiceTransfer();
+            dienst(service, "OnStart", new object[] { new string[0] });
+            try
+            {
+                Assert.True(warte(() => Hilfe.FtpLog("processed.log").Contains(":20:WARTET"), 30));
+                Hilfe.Datei(dc.UeberwachterOrdner, "neu.sta", ":20:NEU\n");
+                Assert.True(warte(() => Hilfe.FtpLog("processed.log").Contains(":20:NEU"), 60));
+                Assert.True(warte(() => Directory.GetFiles(dc.Sicherungsordner).Length == 2, 10));
+            }
+            finally
+            {
+                dienst(service, "OnStop");
+            }
+            Assert.Equal(2, Hilfe.FtpLog("rcmd.log").Split('\n').Count(z => z.Length > 0));
+            Assert.Equal(new[] { "anderer.txt" }, Directory.GetFiles(dc.UeberwachterOrdner).Select(Path.GetFileName));
+        }
+
+        [Fact]
+        public void FileTransferAction_Retry_solange_Zieldatei_nicht_leer_dann_Success()
+        {
+            string basis = Hilfe.NeuerOrdner();
+            DateiConfig dc = Hilfe.StaConfig(basis);
+            UserConfig conf = Hilfe.Einstellungen(Path.Combine(basis, "config.xml"), dc);
+            Hilfe.FtpLeeren();
+            File.WriteAllText(Hilfe.ZielPfad, "ALT\n");
+            string a = Hilfe.Datei(dc.UeberwachterOrdner, "a.sta", "NEU\n");
+            FileTransferAction action = new FileTransferAction(conf, dc, a);
+
+            Assert.Equal(ActionResult.Retry, action.Run());
+            Assert.True(File.Exists(a));
+
+            File.WriteAllText(Hilfe.ZielPfad, "");
+            Assert.Equal(ActionResult.Success, action.Run());
+            Assert.False(File.Exists(a));
+        }
+
+        [Fact]
+        public void ActionQueue_nimmt_eine_Aktion_fuer_dieselbe_Datei_nur_einmal()
+        {
+            string basis = Hilfe.NeuerOrdner();
+            DateiConfig dc = Hilfe.StaConfig(basis);
+            UserConfig conf = Hilfe.Einstellungen(Path.Combine(basis, "config.xml"), dc);
+            ActionQueue queue = new ActionQueue();
+
+            Assert.True(queue.EnqueueOnce(new FileTransferAction(conf, dc, "/tmp/in/a.sta")));
+            Assert.False(queue.EnqueueOnce(new FileTransferAction(conf, dc, "/tmp/in/../in/a.sta")));
+            Assert.True(queue.EnqueueOnce(new FileTransferAction(conf, dc, "/tmp/in/b.sta")));
+            Assert.True(queue.EnqueueOnce(new WaitAction(1)));
+            Assert.False(queue.EnqueueOnce(new WaitAction(1)));
+        }
+
+        [Fact]
+        public void RetryCounter_Wartezeiten_steigen_bis_eine_Stunde()
+        {
+            RetryCounter zaehler = new RetryCounter();
+            int[] erwartet = { 30, 60, 180, 300, 600, 900, 1800, 3600, 3600 };
+            foreach (int sekunden in erwartet)
+            {
+                Assert.Equal(sekunden, zaehler.Delay);
+                zaehler.Increment();
+            }
+            zaehler.Reset();
+            Assert.Equal(30, zaehler.Delay);
+        }
+
+        [Fact]
+        public void Fehlender_Ueberwachungsordner_beendet_mono_service_mit_202008()
+        {
+            string basis = Hilfe.NeuerOrdner();
+            DateiConfig dc = Hilfe.StaConfig(basis);
+            dc.OrdnerUeberwachen = true;
+            dc.UeberwachterOrdner = Path.Combine(basis, "fehlt");
+            Hilfe.Einstellungen(Path.Combine(basis, "OBVOVO", "EZV", "config.xml"), dc);
+
+            ProcessStartInfo psi = new ProcessStartInfo("mono-service",
+                "--debug -l:" + Path.Combine(basis, "lock") + " \"" + typeof(ServiceTransfer).Assembly.Location + "\"");
+            psi.UseShellExecute = false;
+            psi.EnvironmentVariables["XDG_CONFIG_HOME"] = basis;
+            psi.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + Path.Combine(basis, "log");
+            using (Process p = Process.Start(psi))
+            {
+                Assert.True(p.WaitForExit(60000));
+                Assert.Equal(202008 & 0xFF, p.ExitCode); // Linux behält nur die unteren 8 Bit
+            }
+            string eintraege = string.Join("\n", Directory.GetFiles(Path.Combine(basis, "log"), "*", SearchOption.AllDirectories)
+                .Select(File.ReadAllText));
+            Assert.Contains("Zu überwachendes Verzeichnis existiert nicht: " + dc.UeberwachterOrdner, eintraege);
+        }
+    }
+}
