@@ -90,6 +90,8 @@ namespace OBVOVO.EZVTransfer.Tests
                 Assert.False(cc.tabConfig.TabPages[0].Controls["txtDateityp"].Enabled);
                 Assert.False(cc.txtServer.Enabled);
                 Assert.NotNull(cc.tabConfig.TabPages[1].Controls["btnReorg"]);
+                Hilfe.Rufe(form, "tsmiConfigReload_Click", null, EventArgs.Empty); // "Neu laden"
+                Assert.False(cc.tabConfig.TabPages[0].Controls["txtDateityp"].Enabled);
 
                 string a = Path.Combine(basis, "in", "a.sta");
                 Hilfe.Rufe(form, "dateiInUploadListe", (object)new[] { a, Path.Combine(basis, "in", ".", "a.sta"), a + "2" });

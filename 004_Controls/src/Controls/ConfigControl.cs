@@ -268,6 +268,7 @@ namespace OBVOVO.EZVTransfer.CoreGUI
                 CreateTab(this, new CreateTabEventArgs(ref newPage, ref art));
             }
             ScaleControl(newPage);
+            _enable(newPage, _enabled);
             cckMonitorFolder.Checked = art.OrdnerUeberwachen;
 
             tabConfig.Controls.Add(newPage);

@@ -88,7 +88,7 @@ namespace OBVOVO.EZVTransfer.CoreGUI
             // 
             // lblSicherungsordner
             // 
-            this.lblSicherungsordner.AutoEllipsis = true;
+            this.lblSicherungsordner.AutoSize = true;
             this.lblSicherungsordner.Location = new System.Drawing.Point(12, 12);
             this.lblSicherungsordner.Name = "lblSicherungsordner";
             this.lblSicherungsordner.Size = new System.Drawing.Size(400, 13);
@@ -96,6 +96,7 @@ namespace OBVOVO.EZVTransfer.CoreGUI
             // 
             // lblDateityp
             // 
+            this.lblDateityp.AutoSize = true;
             this.lblDateityp.Location = new System.Drawing.Point(12, 32);
             this.lblDateityp.Name = "lblDateityp";
             this.lblDateityp.Size = new System.Drawing.Size(400, 13);
@@ -127,6 +128,7 @@ namespace OBVOVO.EZVTransfer.CoreGUI
             // 
             // lblErgebnis
             // 
+            this.lblErgebnis.AutoSize = true;
             this.lblErgebnis.Location = new System.Drawing.Point(12, 112);
             this.lblErgebnis.Name = "lblErgebnis";
             this.lblErgebnis.Size = new System.Drawing.Size(400, 13);

@@ -13,6 +13,7 @@ namespace OBVOVO.EZVTransfer.Config
 		{
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
+			Application.ThreadException += Core.Logger.UnhandledException;
 			Application.Run(new FormConfig());
 		}
 	}
