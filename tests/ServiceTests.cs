@@ -26,13 +26,16 @@ namespace OBVOVO.EZVTransfer.Tests
         }
 
         [Fact]
-        public void Dienst_sendet_wartende_und_neue_Dateien_des_ueberwachten_Ordners()
+        public void Dienst_sendet_wartende_und_neue_Dateien_des_ueberwachten_Ordners_und_reorganisiert()
         {
             string basis = Hilfe.NeuerOrdner();
             DateiConfig dc = Hilfe.StaConfig(basis);
             dc.OrdnerUeberwachen = true;
+            dc.Reorg = true;
+            dc.ReorgLimit = DateiConfig.MIN_REORG;
             Hilfe.Einstellungen(UserConfig.SavePath, dc);
             Hilfe.FtpLeeren();
+            string alt = Hilfe.Datei(dc.Sicherungsordner, "20200101000000_alt.sta", "x");
             Hilfe.Datei(dc.UeberwachterOrdner, "wartet.sta", ":20:WARTET\n");
             Hilfe.Datei(dc.UeberwachterOrdner, "anderer.txt", "bleibt");
 
@@ -43,7 +46,15 @@ namespace OBVOVO.EZVTransfer.Tests
                 Assert.True(warte(() => Hilfe.FtpLog("processed.log").Contains(":20:WARTET"), 30));
                 Hilfe.Datei(dc.UeberwachterOrdner, "neu.sta", ":20:NEU\n");
                 Assert.True(warte(() => Hilfe.FtpLog("processed.log").Contains(":20:NEU"), 60));
-                Assert.True(warte(() => Directory.GetFiles(dc.Sicherungsordner).Length == 2, 10));
+                Assert.True(warte(() => Directory.GetFiles(dc.Sicherungsordner).Length == 3, 10));
+
+                // Reorg: der Timer läuft (30 Minuten nach dem Start, dann täglich)
+                System.Timers.Timer timer = Hilfe.Feld<System.Timers.Timer>(service, "_timer");
+                Assert.True(timer.Enabled);
+                dienst(service, "_timer_Elapsed", null, null);
+                Assert.False(File.Exists(alt));
+                Assert.Equal(2, Directory.GetFiles(dc.Sicherungsordner).Length);
+                Assert.Equal(TimeSpan.FromHours(24).TotalMilliseconds, timer.Interval);
             }
             finally
             {
