@@ -66,6 +66,21 @@ namespace OBVOVO.EZVTransfer.Tests
         }
 
         [Fact]
+        public void Unerwartete_Antwort_des_Servers_wird_als_Ausnahme_weitergegeben()
+        {
+            string basis = Hilfe.NeuerOrdner();
+            DateiConfig dc = Hilfe.StaConfig(basis);
+            dc.ZielDatei = "FEHLT/EMT940BIG";
+            string a = Hilfe.Datei(dc.UeberwachterOrdner, "a.sta", "x");
+
+            Exception ex = Assert.Throws<Exception>(
+                () => new FtpClientEx("localhost", Hilfe.FtpUser, Hilfe.FtpPwd).DateienSenden(dc, new[] { a }));
+
+            Assert.StartsWith("550 ", ex.Message); // Antwort auf CWD FEHLT
+            Assert.True(File.Exists(a));
+        }
+
+        [Fact]
         public void Fehlender_Sicherungsordner_bricht_vor_der_Verbindung_ab()
         {
             string basis = Hilfe.NeuerOrdner();
