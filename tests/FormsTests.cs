@@ -20,11 +20,6 @@ namespace OBVOVO.EZVTransfer.Tests
             return new[] { Hilfe.StaConfig(basis), b };
         }
 
-        private static Control finde(Control c, string name)
-        {
-            return c.Controls.Find(name, true)[0];
-        }
-
         [Fact]
         public void FormConfig_zeigt_je_Konfiguration_einen_Reiter_und_schreibt_die_Reiter_zurueck()
         {
@@ -111,10 +106,10 @@ namespace OBVOVO.EZVTransfer.Tests
             using (FormReorg form = new FormReorg(dc))
             {
                 form.Show();
-                Assert.Equal(DateTime.Today.AddDays(-30), ((DateTimePicker)finde(form, "dtpDatum")).Value.Date);
-                ((Button)finde(form, "btnStarten")).PerformClick();
-                Assert.Equal("Es wurden 1 von 1 Dateien gelöscht.", finde(form, "lblErgebnis").Text);
-                Assert.Equal(100, ((ProgressBar)finde(form, "pbFortschritt")).Value);
+                Assert.Equal(DateTime.Today.AddDays(-30), Hilfe.Feld<DateTimePicker>(form, "dtpDatum").Value.Date);
+                Hilfe.Feld<Button>(form, "btnStarten").PerformClick();
+                Assert.Equal("Es wurden 1 von 1 Dateien gelöscht.", Hilfe.Feld<Label>(form, "lblErgebnis").Text);
+                Assert.Equal(100, Hilfe.Feld<ProgressBar>(form, "pbFortschritt").Value);
             }
             Assert.False(File.Exists(alt));
             Assert.True(File.Exists(jung));

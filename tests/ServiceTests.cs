@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using OBVOVO.EZVTransfer.Core;
 using OBVOVO.EZVTransfer.Service;
@@ -12,11 +11,6 @@ namespace OBVOVO.EZVTransfer.Tests
 {
     public class ServiceTests
     {
-        private static void dienst(ServiceTransfer dienst, string methode, params object[] args)
-        {
-            typeof(ServiceTransfer).GetMethod(methode, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dienst, args);
-        }
-
         private static bool warte(Func<bool> bedingung, int sekunden)
         {
             for (DateTime ende = DateTime.Now.AddSeconds(sekunden); DateTime.Now < ende; Thread.Sleep(250))
@@ -40,7 +34,7 @@ namespace OBVOVO.EZVTransfer.Tests
             Hilfe.Datei(dc.UeberwachterOrdner, "anderer.txt", "bleibt");
 
             ServiceTransfer service = new ServiceTransfer();
-            dienst(service, "OnStart", new object[] { new string[0] });
+            Hilfe.Rufe(service, "OnStart", new object[] { new string[0] });
             try
             {
                 Assert.True(warte(() => Hilfe.FtpLog("processed.log").Contains(":20:WARTET"), 30));
@@ -51,14 +45,14 @@ namespace OBVOVO.EZVTransfer.Tests
                 // Reorg: der Timer läuft (30 Minuten nach dem Start, dann täglich)
                 System.Timers.Timer timer = Hilfe.Feld<System.Timers.Timer>(service, "_timer");
                 Assert.True(timer.Enabled);
-                dienst(service, "_timer_Elapsed", null, null);
+                Hilfe.Rufe(service, "_timer_Elapsed", null, null);
                 Assert.False(File.Exists(alt));
                 Assert.Equal(2, Directory.GetFiles(dc.Sicherungsordner).Length);
                 Assert.Equal(TimeSpan.FromHours(24).TotalMilliseconds, timer.Interval);
             }
             finally
             {
-                dienst(service, "OnStop");
+                Hilfe.Rufe(service, "OnStop");
             }
             Assert.Equal(2, Hilfe.FtpLog("rcmd.log").Split('\n').Count(z => z.Length > 0));
             Assert.Equal(new[] { "anderer.txt" }, Directory.GetFiles(dc.UeberwachterOrdner).Select(Path.GetFileName));
