@@ -35,7 +35,7 @@ namespace OBVOVO.EZVTransfer.Tests
                 Assert.True(Hilfe.Feld<ToolStripMenuItem>(form, "tsmiConfigLogMedium").Checked);
 
                 cc.tabConfig.TabPages[1].Controls["txtZielDatei"].Text = "BIB/DATEI";
-                Hilfe.Rufe(form, "addTab", new DateiConfig { OrignialText = "Neu" });
+                cc.AddTab(new DateiConfig { OrignialText = "Neu" }); // wie "Einstellung hinzufügen"
                 TabPage neu = cc.tabConfig.TabPages[2];
                 neu.Controls["txtDateityp"].Text = "dat";
                 ((NumericUpDown)neu.Controls["nudReorgLimit"]).Value = 40;
@@ -85,6 +85,8 @@ namespace OBVOVO.EZVTransfer.Tests
                 Assert.False(cc.tabConfig.TabPages[0].Controls["txtDateityp"].Enabled);
                 Assert.False(cc.txtServer.Enabled);
                 Assert.NotNull(cc.tabConfig.TabPages[1].Controls["btnReorg"]);
+                form.Show();
+                cc.ActiveControl = cc.tabConfig.TabPages[0].Controls["btnReorg"]; // Fokus wie nach "Reorganisieren..."
                 Hilfe.Rufe(form, "tsmiConfigReload_Click", null, EventArgs.Empty); // "Neu laden"
                 Assert.False(cc.tabConfig.TabPages[0].Controls["txtDateityp"].Enabled);
 

@@ -75,6 +75,8 @@ namespace OBVOVO.EZVTransfer.Transfer
 			configControl.txtLoginPwd.Text = _conf.Pwd;
 			configControl.cckDateienLoeschen.Checked = _conf.AlteDateienLoeschen;
 
+			// Mono: ohne Auswahl verweist der Fokus beim Entfernen nicht auf eine entfernte Karte
+			configControl.tabConfig.SelectedIndex = -1;
 			configControl.tabConfig.Controls.Clear();
 			for (int i = 0, c = _conf.DateiConfigs.Count; i < c; i++)
 			{

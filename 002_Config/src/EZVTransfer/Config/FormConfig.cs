@@ -355,7 +355,7 @@ namespace OBVOVO.EZVTransfer.Config {
             if (f.ShowDialog() == DialogResult.OK) {
                 DateiConfig dc = new DateiConfig();
                 dc.OrignialText = f.Eingabe;
-                addTab(dc);
+                configControl.AddTab(dc);
                 Changed = true;
             }
         }
