@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -90,6 +91,51 @@ namespace OBVOVO.EZVTransfer.Tests
             Assert.True(queue.EnqueueOnce(new FileTransferAction(conf, dc, "/tmp/in/b.sta")));
             Assert.True(queue.EnqueueOnce(new WaitAction(1)));
             Assert.False(queue.EnqueueOnce(new WaitAction(1)));
+        }
+
+        [Fact]
+        public void ActionQueue_und_ExFSW_verlieren_unter_mehreren_Threads_keinen_Eintrag()
+        {
+            // Enqueue (Start, Überwachung) neben Dequeue im Worker
+            ActionQueue queue = new ActionQueue();
+            const int anzahl = 200000;
+            Exception fehler = null;
+            Thread fuellen = new Thread(() =>
+            {
+                try { for (int i = 0; i < anzahl; i++) queue.Enqueue(new WaitAction(i)); }
+                catch (Exception ex) { fehler = ex; }
+            });
+            fuellen.Start();
+            int geholt = 0;
+            for (DateTime ende = DateTime.Now.AddSeconds(30); geholt < anzahl && DateTime.Now < ende; )
+                if (queue.Dequeue() != null)
+                    geholt++;
+            Assert.True(fuellen.Join(10000));
+            Assert.Null(fehler);
+            Assert.Equal(anzahl, geholt);
+            Assert.True(queue.IsEmpty);
+
+            // Ereignisse des Watchers neben dem Prüf-Thread, der die Liste abarbeitet
+            string ordner = Hilfe.NeuerOrdner();
+            UserConfig conf = Hilfe.Einstellungen(Path.Combine(ordner, "config.xml"));
+            conf.WatchDelay = 0;
+            conf.LogLevel = LL.Normal; // Niedrig: nur Fehler protokollieren
+            ExFSW watcher = new ExFSW(ordner, "*.sta");
+            watcher.SleepDuration = 1;
+            ConcurrentDictionary<string, bool> gemeldet = new ConcurrentDictionary<string, bool>();
+            watcher.CreatedComplete += (s, e) => gemeldet[e.FullPath] = true;
+            watcher.ChangedComplete += (s, e) => gemeldet[e.FullPath] = true;
+            watcher.EnableRaisingEvents = true;
+            try
+            {
+                for (int i = 0; i < 2000; i++)
+                    Hilfe.Datei(ordner, i + ".sta", "x");
+                Assert.True(warte(() => gemeldet.Count == 2000 && watcher.FileQueue == null, 30));
+            }
+            finally
+            {
+                watcher.EnableRaisingEvents = false;
+            }
         }
 
         [Fact]

@@ -16,7 +16,10 @@ namespace OBVOVO.EZVTransfer.Service
 
         public void Enqueue(IAction action)
         {
-            _queue.AddLast(action);
+            lock (_lock)
+            {
+                _queue.AddLast(action);
+            }
         }
 
         public bool EnqueueOnce(IAction action)
@@ -67,7 +70,10 @@ namespace OBVOVO.EZVTransfer.Service
                 throw new ArgumentNullException("action");
             }
 
-            _queue.AddFirst(action);
+            lock (_lock)
+            {
+                _queue.AddFirst(action);
+            }
         }
     }
 }

@@ -68,10 +68,13 @@ namespace OBVOVO.EZVTransfer.Service
             get
             {
                 FileSystemEventArgs[] r = null;
-                if (_queue.Count > 0)
+                lock (_queue)
                 {
-                    r = new FileSystemEventArgs[_queue.Count];
-                    _queue.CopyTo(r);
+                    if (_queue.Count > 0)
+                    {
+                        r = new FileSystemEventArgs[_queue.Count];
+                        _queue.CopyTo(r);
+                    }
                 }
 
                 return r;
@@ -116,12 +119,18 @@ namespace OBVOVO.EZVTransfer.Service
                 for (i = 0, t = _queue.Count; i < t; i++)
                 {
                     System.Threading.Thread.Sleep(delay);
-                    o = _queue[i];
+                    lock (_queue)
+                    {
+                        o = _queue[i];
+                    }
                     try
                     {
                         File.Open(o.FullPath, FileMode.Open, FileAccess.Read, FileShare.None).Close();
 
-                        _queue.RemoveAt(i); i--; t--;
+                        lock (_queue)
+                        {
+                            _queue.RemoveAt(i); i--; t--;
+                        }
 
                         Logger.Log(String.Format("fire complete event [{0}] for {1}", o.ChangeType, o.FullPath),
                                    1, LC.ExFSW);
@@ -158,7 +167,10 @@ namespace OBVOVO.EZVTransfer.Service
                         Logger.Log(e, "file not found: " + o.FullPath, LL.DEBUG, LT.MAIL,
                             Logger.ExFSW.FILE_NOT_FOUND, LC.ExFSW);
 
-                        _queue.RemoveAt(i); i--; t--;
+                        lock (_queue)
+                        {
+                            _queue.RemoveAt(i); i--; t--;
+                        }
                     }
                     catch (IOException e)
                     {
@@ -181,7 +193,10 @@ namespace OBVOVO.EZVTransfer.Service
             Logger.Log("*ExFSW._created(): " + e.FullPath, LL.DEBUG, LT.MAIL,
                        Logger.ExFSW.CREATED, LC.ExFSW);
 
-            _queue.Add(e);
+            lock (_queue)
+            {
+                _queue.Add(e);
+            }
         }
 
         private void _changed(object sender, FileSystemEventArgs e)
@@ -189,15 +204,18 @@ namespace OBVOVO.EZVTransfer.Service
             Logger.Log("*ExFSW._changed(): " + e.FullPath, LL.DEBUG, LT.MAIL,
                        Logger.ExFSW.CHANGED, LC.ExFSW);
 
-            foreach (FileSystemEventArgs ex in _queue)
+            lock (_queue)
             {
-                if (e.FullPath == ex.FullPath && e.ChangeType == ex.ChangeType)
+                foreach (FileSystemEventArgs ex in _queue)
                 {
-                    return;
+                    if (e.FullPath == ex.FullPath && e.ChangeType == ex.ChangeType)
+                    {
+                        return;
+                    }
                 }
-            }
 
-            _queue.Add(e);
+                _queue.Add(e);
+            }
         }
 
         private void _renamed(object sender, RenamedEventArgs e)
@@ -205,8 +223,11 @@ namespace OBVOVO.EZVTransfer.Service
             Logger.Log("*ExFSW._renamed(), Old=" + e.OldFullPath + ", New=" + e.FullPath, LL.DEBUG,
                        LT.MAIL, Logger.ExFSW.RENAMED, LC.ExFSW);
 
-            _queue.Add(
-                new FileSystemEventArgs(WatcherChangeTypes.Renamed, new FileInfo(e.FullPath).DirectoryName, e.Name));
+            lock (_queue)
+            {
+                _queue.Add(
+                    new FileSystemEventArgs(WatcherChangeTypes.Renamed, new FileInfo(e.FullPath).DirectoryName, e.Name));
+            }
         }
 
         private void _error(object sender, ErrorEventArgs e)

@@ -145,7 +145,7 @@ namespace OBVOVO.EZVTransfer.Service
         private void RestlessSleep(int secondsTimeout)
         {
             long ticks = DateTime.Now.Ticks + secondsTimeout * 1000L * 10000L;
-            while (DateTime.Now.Ticks < ticks)
+            while (_isRunning && DateTime.Now.Ticks < ticks)
             {
                 Thread.Sleep(100);
             }
