@@ -35,6 +35,8 @@ namespace OBVOVO.EZVTransfer.Tests
                 Assert.True(Hilfe.Feld<ToolStripMenuItem>(form, "tsmiConfigLogMedium").Checked);
 
                 cc.tabConfig.TabPages[1].Controls["txtZielDatei"].Text = "BIB/DATEI";
+                Hilfe.Rufe(form, "tsmiConfigLogMedium_Click", null, EventArgs.Empty); // schon gewählt
+                Assert.True(Hilfe.Feld<bool>(form, "_changed")); // die Änderung bleibt zu speichern
                 cc.AddTab(new DateiConfig { OrignialText = "Neu" }); // wie "Einstellung hinzufügen"
                 TabPage neu = cc.tabConfig.TabPages[2];
                 neu.Controls["txtDateityp"].Text = "dat";

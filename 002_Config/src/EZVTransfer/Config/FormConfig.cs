@@ -269,7 +269,10 @@ namespace OBVOVO.EZVTransfer.Config {
             setLog(_conf.LogLevel);
 
 
+            Control[] alteKarten = new Control[configControl.tabConfig.Controls.Count]; // entfernte Karten auch freigeben
+            configControl.tabConfig.Controls.CopyTo(alteKarten, 0);
             configControl.tabConfig.Controls.Clear();
+            foreach (Control karte in alteKarten) { karte.Dispose(); }
             // den Tabs die Konfigurationen geben...
             for (int i = 0, n = _conf.DateiConfigs.Count; i < n; i++) {
                 configControl.AddTab(_conf.DateiConfigs[i]);
@@ -330,7 +333,7 @@ namespace OBVOVO.EZVTransfer.Config {
                     this.tsmiConfigLogHigh.Checked = true;
                     break;
             }
-            Changed = _conf.LogLevel != level; // änderung detektieren...
+            Changed |= _conf.LogLevel != level; // änderung detektieren...
             _conf.LogLevel = level;
         }
         #endregion
@@ -358,6 +361,7 @@ namespace OBVOVO.EZVTransfer.Config {
                 configControl.AddTab(dc);
                 Changed = true;
             }
+            f.Dispose();
         }
         private void tsmiConfigRename_Click(object sender, EventArgs e) {
             // Tab ermitteln
@@ -376,6 +380,7 @@ namespace OBVOVO.EZVTransfer.Config {
                 karte.Text = dc.Text;
                 Changed = true;
             }
+            f.Dispose();
         }
         private void tsmiConfigDelete_Click(object sender, EventArgs e) {
             // Tab ermitteln
@@ -402,6 +407,7 @@ namespace OBVOVO.EZVTransfer.Config {
         private void tsmiHelpInfo_Click(object sender, EventArgs e) {
             FormInfo f = new FormInfo();
             f.ShowDialog();
+            f.Dispose();
         }
         private void tsmiFileReload_Click(object sender, EventArgs e) {
             if (Changed && MessageBox.Show("Änderungen verwerfen und Konfiguration neu laden?", 
