@@ -79,6 +79,12 @@ namespace OBVOVO.EZVTransfer.Tests
             reorg.Start(DateTime.Today.AddDays(-1));
             Assert.Equal(0, fertig.Gesamt);
             Assert.Equal("Keine Dateien zum Löschen gefunden.", fertig.Message);
+
+            // Sicherungsordner fehlt: keine Ausnahme, Fertig meldet den Fehler
+            Directory.Delete(bak, true);
+            fertig = null;
+            reorg.Start(DateTime.Today.AddDays(-1));
+            Assert.Equal("Sicherungsordner konnte nicht gelesen werden: " + dc.Sicherungsordner, fertig.Message);
         }
 
         [Fact]

@@ -92,7 +92,19 @@ namespace OBVOVO.EZVTransfer.Core
         {
             limit = limit.Date;
 
-            string[] files = Directory.GetFiles(_config.Sicherungsordner, "*." + _config.Dateityp, SearchOption.TopDirectoryOnly);
+            string[] files;
+            try
+            {
+                files = Directory.GetFiles(_config.Sicherungsordner, "*." + _config.Dateityp, SearchOption.TopDirectoryOnly);
+            }
+            catch (Exception ex)
+            {
+                string msg = "Sicherungsordner konnte nicht gelesen werden: " + _config.Sicherungsordner;
+                Logger.Log(ex, msg, LT.Error, LC.CoreReorg);
+                if (Fertig != null)
+                    Fertig(this, new FertigEventArgs(msg, 0, 0));
+                return;
+            }
 
 
             string format = AppConfig.BackupDateTimeFormat;

@@ -201,7 +201,15 @@ namespace OBVOVO.EZVTransfer.Core
 
             Socket daten = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             daten.ReceiveTimeout = daten.SendTimeout = _timeoutSeconds * 1000;
-            daten.Connect(host, port);
+            try
+            {
+                daten.Connect(host, port);
+            }
+            catch
+            {
+                daten.Close();
+                throw;
+            }
             return daten;
         }
 

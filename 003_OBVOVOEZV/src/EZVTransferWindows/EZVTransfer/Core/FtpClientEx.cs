@@ -130,7 +130,7 @@ namespace OBVOVO.EZVTransfer.Core
                     Close();
                 }
                 catch { }
-                throw ex; // Zurückwerfen
+                throw; // Zurückwerfen
             }
         }
 
@@ -150,14 +150,22 @@ namespace OBVOVO.EZVTransfer.Core
             Encoding enc = Encoding.Default; // ANSI
 
             swToUpl = new StreamWriter(fileToUpload, true, enc);
-            foreach (string file in dateien)
+            try
             {
-                srFileToRead = new StreamReader(file, enc);
-                while (!srFileToRead.EndOfStream)
-                    swToUpl.WriteLine(srFileToRead.ReadLine());
-                srFileToRead.Close();
+                foreach (string file in dateien)
+                {
+                    srFileToRead = new StreamReader(file, enc);
+                    while (!srFileToRead.EndOfStream)
+                        swToUpl.WriteLine(srFileToRead.ReadLine());
+                    srFileToRead.Close();
+                }
             }
-            swToUpl.Close();
+            finally
+            {
+                if (srFileToRead != null)
+                    srFileToRead.Close();
+                swToUpl.Close();
+            }
             return fileToUpload;
         }
         private void loescheDateien(string[] dateien, Boolean dateienLoeschen, string sicherungsordner)
@@ -175,7 +183,7 @@ namespace OBVOVO.EZVTransfer.Core
                 {
                     Logger.Log(ex, "Folgende Datei kann nicht in den Sicherungsordner kopiert/verschoben werden: " + file,
                         (int)LE.FILE_SAVE, LC.FILESYSTEM);
-                    throw ex;
+                    throw;
                 }
             }
         }

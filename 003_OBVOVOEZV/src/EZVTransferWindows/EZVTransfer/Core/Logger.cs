@@ -56,7 +56,7 @@ namespace OBVOVO.EZVTransfer.Core
             get { return _source; }
             set
             {
-                if (_source == null)
+                if (value == null)
                     throw new ArgumentNullException("Source");
                 _source = value;
             }
