@@ -77,7 +77,11 @@ namespace OBVOVO.EZVTransfer.Transfer
 
 			// Mono: ohne Auswahl verweist der Fokus beim Entfernen nicht auf eine entfernte Karte
 			configControl.tabConfig.SelectedIndex = -1;
+			Control[] alteKarten = new Control[configControl.tabConfig.Controls.Count]; // entfernte Karten auch freigeben
+			configControl.tabConfig.Controls.CopyTo(alteKarten, 0);
 			configControl.tabConfig.Controls.Clear();
+			foreach (Control karte in alteKarten)
+				karte.Dispose();
 			for (int i = 0, c = _conf.DateiConfigs.Count; i < c; i++)
 			{
 				configControl.AddTab(_conf.DateiConfigs[i]);
@@ -167,6 +171,7 @@ namespace OBVOVO.EZVTransfer.Transfer
 
 			Form frm = new FormConfig();
 			frm.ShowDialog();
+			frm.Dispose();
 
 			tsmiConfigReload_Click(null, EventArgs.Empty);
         }
@@ -175,6 +180,7 @@ namespace OBVOVO.EZVTransfer.Transfer
         {
             Form frm = new FormInfo();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
 		private void tsmiConfigShow_Click(object sender, EventArgs e)
@@ -310,6 +316,7 @@ namespace OBVOVO.EZVTransfer.Transfer
 			DateiConfig conf = (DateiConfig)((Button)sender).Tag;
 			Form frm = new FormReorg(conf);
 			frm.ShowDialog();
+			frm.Dispose();
 		}
 
 		void _ftp_Notify(object sender, FtpClientEx.NotifyEventArgs e)
