@@ -253,7 +253,7 @@ namespace OBVOVO.EZVTransfer.Config {
                 setHelpString(txtProg, "Angabe der Bibliothek und des Programms welche die Weiterverarbeitung der übertragenen Daten startet. Standard = E17BASE/EZ00100C");                  // AS400-Programm
                 setHelpString(txtProgParameter, "Eintragen des Benutzer (User) der für die Übertragung verantwortlich ist. Dieser User muss als EZV – User in den Stammdaten hinterlegt sein! (max. 10 Zeichen)");                    // Programmparameter  
             } catch (Exception e) {
-                Logger.Log(e, 1, LC.ConfigGUI);
+                Logger.Log(e, 1, LC.ConfigForm);
                 WarningBox(String.Format("Folgende Konfiguration konnte nicht geladen werden:\n\t{0}", art.OrignialText));
             }
         }
@@ -315,7 +315,7 @@ namespace OBVOVO.EZVTransfer.Config {
         /// </summary>
         /// <param name="level">Das gewünschte LogLevel.</param>
         private void setLog(LL level) {
-            if (level < LL.Normal || level > LL.Hoch)
+            if (level < LL.Low || level > LL.High)
                 throw new ArgumentException("Ungültiges LogLevel.");
             // von allen Level-Menüs den Haken entfernen
             foreach (ToolStripMenuItem mio in tsmiConfigLog.DropDownItems) {
@@ -323,13 +323,13 @@ namespace OBVOVO.EZVTransfer.Config {
             }
             // Haken auf dem gewünschten Level setzen
             switch (level) {
-                case LL.Normal:
+                case LL.Low:
                     this.tsmiConfigLogLow.Checked = true;
                     break;
-                case LL.Mittel:
+                case LL.Medium:
                     this.tsmiConfigLogMedium.Checked = true;
                     break;
-                case LL.Hoch:
+                case LL.High:
                     this.tsmiConfigLogHigh.Checked = true;
                     break;
             }
@@ -345,13 +345,13 @@ namespace OBVOVO.EZVTransfer.Config {
             Close();
         }
         private void tsmiConfigLogLow_Click(object sender, EventArgs e) {
-            setLog(LL.Normal);
+            setLog(LL.Low);
         }
         private void tsmiConfigLogMedium_Click(object sender, EventArgs e) {
-            setLog(LL.Mittel);
+            setLog(LL.Medium);
         }
         private void tsmiConfigLogHigh_Click(object sender, EventArgs e) {
-            setLog(LL.Hoch);
+            setLog(LL.High);
         }
         private void tsmiConfigAdd_Click(object sender, EventArgs e) {
             FormTabname f = new FormTabname();

@@ -21,7 +21,7 @@ namespace OBVOVO.EZVTransfer.Core
             {
                 if (value == null)
                 {
-                    Logger.Log("CryptPwd = [null]", LL.Low, LT.Error, 7, LC.CryptingWentWrong);
+                    Logger.Log("CryptPwd = [null]", LL.Low, LT.Error, 7, LC.CoreCrypt);
                 }
                 else
                 {

@@ -47,7 +47,7 @@ namespace OBVOVO.EZVTransfer.Core
          }
          catch (Exception e)
          {
-            Logger.Log(e, (Int32)LogID.Encode, LC.CryptingWentWrong);
+            Logger.Log(e, (Int32)LogID.Encode, LC.CoreCrypt);
 
             return "";
          }
@@ -91,7 +91,7 @@ namespace OBVOVO.EZVTransfer.Core
          }
          catch (Exception e)
          {
-            Logger.Log(e, (Int32)LogID.Decode, LC.CryptingWentWrong);
+            Logger.Log(e, (Int32)LogID.Decode, LC.CoreCrypt);
 
             return "";
          }

@@ -115,7 +115,7 @@ namespace OBVOVO.EZVTransfer.Core
             }
             catch (Exception e)
             {
-               Logger.Log(e, "Ungültiger Sicherungsordner", LL.Low, LT.Warning, 1, LC.FileAccessFailed);
+               Logger.Log(e, "Ungültiger Sicherungsordner", LL.Low, LT.Warning, 1, LC.CoreConfig);
                _sicherungsordner = "";
             }
          }

@@ -84,14 +84,14 @@ namespace OBVOVO.EZVTransfer.Core
                 string tempOut = System.IO.Path.GetTempFileName();
                 Download(name, tempOut); // name ist der Name der Zieldatei
                 long fileZieldateiSize = new FileInfo(tempOut).Length;
-                Logger.Log("Size of target file [" + dc.ZielDatei + "] is [" + fileZieldateiSize.ToString() + "]", (int)LE.FTP_SIZE_CHECK_BEFORE_SENDING, LC.FTP);
+                Logger.Log("Size of target file [" + dc.ZielDatei + "] is [" + fileZieldateiSize.ToString() + "]", (int)LE.FTP_SIZE_CHECK_BEFORE_SENDING, LC.CoreFtpClientEx);
                 try { System.IO.File.Delete(tempOut); }
-                catch (Exception ex) { Logger.Log(ex, LL.Medium, LT.Warning, (int)LE.OPERATION_OVERHEAD, LC.FTP); }
+                catch (Exception ex) { Logger.Log(ex, LL.Medium, LT.Warning, (int)LE.OPERATION_OVERHEAD, LC.CoreFtpClientEx); }
 
                 // 7. Wenn existierend, Fehlermeldung mit Möglichkeit mit oder ohne FTPLösch absenden
                 if (fileZieldateiSize > 0)
                 {
-                    Logger.Log("Target file [" + dc.ZielDatei + "] isn't empty", LL.Medium, LT.Warning, 2, LC.FTP);
+                    Logger.Log("Target file [" + dc.ZielDatei + "] isn't empty", LL.Medium, LT.Warning, 2, LC.CoreFtpClientEx);
                     throw new global::Core.TargetFileNotEmptyEx(dc.ZielDatei);
                 }
 
@@ -104,7 +104,7 @@ namespace OBVOVO.EZVTransfer.Core
                 }
                 catch (Exception ex)
                 {
-                    Logger.Log(ex, (int)LE.OPERATION_FINAL, LC.FTP);
+                    Logger.Log(ex, (int)LE.OPERATION_FINAL, LC.CoreFtpClientEx);
                     throw new Exception("Fehler beim Zusammenstellen der Dateien:\n\n" + ex.Message);
                 }
 

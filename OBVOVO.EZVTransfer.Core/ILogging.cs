@@ -52,10 +52,6 @@ namespace OBVOVO.EZVTransfer.Core
         /// </summary>
         FILESYSTEM = 108,
 
-        CryptingWentWrong = CoreCrypt,
-        FileAccessFailed = CoreConfig,
-        FTP = CoreFtpClientEx,
-
 
 
         /// <summary>
@@ -73,10 +69,6 @@ namespace OBVOVO.EZVTransfer.Core
         /// </summary>
         ServiceFileTransferAction = 203,
 
-        ExFSW = ServiceExFSW,
-        Service = ServiceManager,
-        ActionTransfer = ServiceFileTransferAction,
-
 
 
         /// <summary>
@@ -84,14 +76,10 @@ namespace OBVOVO.EZVTransfer.Core
         /// </summary>
         ConfigForm = 301,
 
-        ConfigGUI = ConfigForm,
-
         /// <summary>
         /// AUSGABE EXE: EZVTransferTransfer.exe, Modul: TransferControl
         /// </summary>
         TransferForm = 401,
-
-        FTPSend = TransferForm,
 
         /// <summary>
         /// Ausgabe EXE: EZVTransferReorg.exe, Modul: Reorg
@@ -102,8 +90,6 @@ namespace OBVOVO.EZVTransfer.Core
         /// DLL: EZVTransfer.UI.WinForms
         /// </summary>
         CoreGUIConfigControl = 501,
-
-        XML = CoreGUIConfigControl,
     }
 
     /// <summary>
@@ -134,16 +120,6 @@ namespace OBVOVO.EZVTransfer.Core
         /// </summary>
         [XmlEnum(Name = "default")]
         Default = 1,
-
-        // Namen des Konfigurationsprogramms
-        Normal = Low,
-        Mittel = Medium,
-        Hoch = High,
-
-        // Namen des Dienstes: Fehler werden immer protokolliert, Details nur bei hoher Stufe
-        ERROR = Low,
-        INFO = Medium,
-        DEBUG = High
     }
 
     /// <summary>
@@ -165,11 +141,6 @@ namespace OBVOVO.EZVTransfer.Core
         /// Info
         /// </summary>
         Info = 4,
-
-        // Namen des Dienstes
-        EVENTLOG = Error,
-        FILE = Warning,
-        MAIL = Info
     }
 
     /// <summary>

@@ -65,7 +65,7 @@ namespace OBVOVO.EZVTransfer.Core
          {
             if (value == null)
             {
-               Logger.Log("CryptPwd = [null]", LL.Low, LT.Error, 2, LC.CryptingWentWrong);
+               Logger.Log("CryptPwd = [null]", LL.Low, LT.Error, 2, LC.CoreCrypt);
             }
             else
             {
@@ -134,7 +134,7 @@ namespace OBVOVO.EZVTransfer.Core
             }
             catch (Exception e)
             {
-               Logger.Log(e, (value == null ? "value = null" : value), 3, LC.FileAccessFailed);
+               Logger.Log(e, (value == null ? "value = null" : value), 3, LC.CoreConfig);
                _durchsuchen = "";
             }
          }
@@ -231,7 +231,7 @@ namespace OBVOVO.EZVTransfer.Core
             if (!File.Exists(path))
             {
                _instance = new UserConfig();
-               Logger.Log("Config nicht vorhanden: " + path, LL.Low, LT.Warning, 4, LC.FileAccessFailed);
+               Logger.Log("Config nicht vorhanden: " + path, LL.Low, LT.Warning, 4, LC.CoreConfig);
 
                return false;
             }
@@ -293,7 +293,7 @@ namespace OBVOVO.EZVTransfer.Core
          }
          catch (Exception e)
          {
-            Logger.Log(e, 6, LC.FileAccessFailed);
+            Logger.Log(e, 6, LC.CoreConfig);
             
             return "";
          }

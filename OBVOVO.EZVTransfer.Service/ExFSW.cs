@@ -133,7 +133,7 @@ namespace OBVOVO.EZVTransfer.Service
                         }
 
                         Logger.Log(String.Format("fire complete event [{0}] for {1}", o.ChangeType, o.FullPath),
-                                   1, LC.ExFSW);
+                                   1, LC.ServiceExFSW);
 
                         switch (o.ChangeType)
                         {
@@ -164,8 +164,8 @@ namespace OBVOVO.EZVTransfer.Service
                     }
                     catch (FileNotFoundException e)
                     {
-                        Logger.Log(e, "file not found: " + o.FullPath, LL.DEBUG, LT.MAIL,
-                            Logger.ExFSW.FILE_NOT_FOUND, LC.ExFSW);
+                        Logger.Log(e, "file not found: " + o.FullPath, LL.High, LT.Info,
+                            Logger.ExFSW.FILE_NOT_FOUND, LC.ServiceExFSW);
 
                         lock (_queue)
                         {
@@ -174,12 +174,12 @@ namespace OBVOVO.EZVTransfer.Service
                     }
                     catch (IOException e)
                     {
-                        Logger.Log(e, "cannot access file: " + o.FullPath, LL.DEBUG, LT.MAIL,
-                            Logger.ExFSW.IO_EXCEPTION, LC.ExFSW);
+                        Logger.Log(e, "cannot access file: " + o.FullPath, LL.High, LT.Info,
+                            Logger.ExFSW.IO_EXCEPTION, LC.ServiceExFSW);
                     }
                     catch (Exception e)
                     {
-                        Logger.Log(e, Logger.ExFSW.GENERAL_ERROR, LC.ExFSW);
+                        Logger.Log(e, Logger.ExFSW.GENERAL_ERROR, LC.ServiceExFSW);
                         OnError(new ErrorEventArgs(e));
                     }
                 }
@@ -190,8 +190,8 @@ namespace OBVOVO.EZVTransfer.Service
 
         private void _created(object sender, FileSystemEventArgs e)
         {
-            Logger.Log("*ExFSW._created(): " + e.FullPath, LL.DEBUG, LT.MAIL,
-                       Logger.ExFSW.CREATED, LC.ExFSW);
+            Logger.Log("*ExFSW._created(): " + e.FullPath, LL.High, LT.Info,
+                       Logger.ExFSW.CREATED, LC.ServiceExFSW);
 
             lock (_queue)
             {
@@ -201,8 +201,8 @@ namespace OBVOVO.EZVTransfer.Service
 
         private void _changed(object sender, FileSystemEventArgs e)
         {
-            Logger.Log("*ExFSW._changed(): " + e.FullPath, LL.DEBUG, LT.MAIL,
-                       Logger.ExFSW.CHANGED, LC.ExFSW);
+            Logger.Log("*ExFSW._changed(): " + e.FullPath, LL.High, LT.Info,
+                       Logger.ExFSW.CHANGED, LC.ServiceExFSW);
 
             lock (_queue)
             {
@@ -220,8 +220,8 @@ namespace OBVOVO.EZVTransfer.Service
 
         private void _renamed(object sender, RenamedEventArgs e)
         {
-            Logger.Log("*ExFSW._renamed(), Old=" + e.OldFullPath + ", New=" + e.FullPath, LL.DEBUG,
-                       LT.MAIL, Logger.ExFSW.RENAMED, LC.ExFSW);
+            Logger.Log("*ExFSW._renamed(), Old=" + e.OldFullPath + ", New=" + e.FullPath, LL.High,
+                       LT.Info, Logger.ExFSW.RENAMED, LC.ServiceExFSW);
 
             lock (_queue)
             {
@@ -243,8 +243,8 @@ namespace OBVOVO.EZVTransfer.Service
             }
             Logger.Log(ex,
                         info,
-                        LL.ERROR, LT.EVENTLOG,
-                        Logger.ExFSW.ON_ERROR, LC.ExFSW);
+                        LL.Low, LT.Error,
+                        Logger.ExFSW.ON_ERROR, LC.ServiceExFSW);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace OBVOVO.EZVTransfer.Service
             {
                 new FtpClientEx(_config.Server, _config.User, _config.Pwd).DateienSenden(_fileConfig, _filenames);
                 Logger.Log("Files were successfully transfered: " + String.Join(", ", _filenames),
-                           LL.INFO, LT.MAIL, Logger.FileTransferAction.EXECUTION, LC.ActionTransfer);
+                           LL.Medium, LT.Info, Logger.FileTransferAction.EXECUTION, LC.ServiceFileTransferAction);
 
                 return ActionResult.Success;
             }
@@ -55,8 +55,8 @@ namespace OBVOVO.EZVTransfer.Service
             catch (Exception e)
             {
                 Logger.Log(e, "Failed to transfer file(s): " + String.Join(", ", _filenames),
-                           LL.ERROR, LT.MAIL, Logger.FileTransferAction.FTP_EXECUTION_ERROR,
-                           LC.ActionTransfer);
+                           LL.Low, LT.Info, Logger.FileTransferAction.FTP_EXECUTION_ERROR,
+                           LC.ServiceFileTransferAction);
 
                 return ActionResult.Retry;
             }

@@ -48,8 +48,8 @@ namespace OBVOVO.EZVTransfer.Service
                         UserConfig.Reload(UserConfig.SavePath)
                 ))
                 {
-                    Logger.Log("Config konnte nicht geladen werden: " + UserConfig.SavePath, LL.ERROR,
-                        LT.EVENTLOG, Logger.ServiceTransfer.CONFIG_LOAD_ERROR, LC.Service);
+                    Logger.Log("Config konnte nicht geladen werden: " + UserConfig.SavePath, LL.Low,
+                        LT.Error, Logger.ServiceTransfer.CONFIG_LOAD_ERROR, LC.ServiceManager);
 
                     this.Abort(202001);
                 }
@@ -58,8 +58,8 @@ namespace OBVOVO.EZVTransfer.Service
 
                 if (_config.Server.Length < 1)
                 {
-                    Logger.Log("Ungültiges Zielsystem (FTP-Server)", LL.ERROR, LT.FILE,
-                        Logger.ServiceTransfer.INVALID_TARGET_SERVER, LC.Service);
+                    Logger.Log("Ungültiges Zielsystem (FTP-Server)", LL.Low, LT.Warning,
+                        Logger.ServiceTransfer.INVALID_TARGET_SERVER, LC.ServiceManager);
 
                     this.Abort(202002);
                 }
@@ -76,8 +76,8 @@ namespace OBVOVO.EZVTransfer.Service
                 
                 startTimer();
 
-                Logger.Log("Service successfully started", LL.ERROR, LT.MAIL,
-                    Logger.ServiceTransfer.SERVICE_START, LC.Service
+                Logger.Log("Service successfully started", LL.Low, LT.Info,
+                    Logger.ServiceTransfer.SERVICE_START, LC.ServiceManager
                 );
             }
 
@@ -99,8 +99,8 @@ namespace OBVOVO.EZVTransfer.Service
                     _workerThread.Abort();
                 }
 
-                Logger.Log("Service stopped", LL.ERROR, LT.MAIL,
-                        Logger.ServiceTransfer.SERVICE_STOP, LC.Service);
+                Logger.Log("Service stopped", LL.Low, LT.Info,
+                        Logger.ServiceTransfer.SERVICE_STOP, LC.ServiceManager);
             }
         }
 
@@ -117,14 +117,14 @@ namespace OBVOVO.EZVTransfer.Service
                     {
                         case ActionResult.Abort:
                             Logger.Log("Failed to execute task (result: abort). Exit", 
-                                        LL.ERROR, LT.MAIL, Logger.ServiceTransfer.DO_WORK_ABORT, LC.Service);
+                                        LL.Low, LT.Info, Logger.ServiceTransfer.DO_WORK_ABORT, LC.ServiceManager);
 
                             Abort(202017);
                             break;
                         case ActionResult.Retry:
                             Logger.Log(String.Format("Failed to execute task ({0}. attempt). Try again in {1} seconds.",
                                        repetitionCounter.Count + 1, repetitionCounter.Delay),
-                                       LL.ERROR, LT.FILE, Logger.ServiceTransfer.DO_WORK_ABORT, LC.Service);
+                                       LL.Low, LT.Warning, Logger.ServiceTransfer.DO_WORK_ABORT, LC.ServiceManager);
 
                             RestlessSleep(repetitionCounter.Delay);
                             repetitionCounter.Increment();
@@ -198,8 +198,8 @@ namespace OBVOVO.EZVTransfer.Service
                             if (!Directory.Exists(fileConfig1.Sicherungsordner))
                             {
                                 Logger.Log("Sicherungsverzeichnis existiert nicht: " +
-                                    fileConfig1.Sicherungsordner, LL.ERROR, LT.FILE,
-                                    Logger.ServiceTransfer.BACKUP_FOLDER_MISSING, LC.Service);
+                                    fileConfig1.Sicherungsordner, LL.Low, LT.Warning,
+                                    Logger.ServiceTransfer.BACKUP_FOLDER_MISSING, LC.ServiceManager);
 
                                 Abort(202007);
                             }
@@ -207,8 +207,8 @@ namespace OBVOVO.EZVTransfer.Service
                             if (!Directory.Exists(fileConfig1.UeberwachterOrdner))
                             {
                                 Logger.Log("Zu überwachendes Verzeichnis existiert nicht: " +
-                                    fileConfig1.UeberwachterOrdner, LL.ERROR, LT.FILE,
-                                    Logger.ServiceTransfer.WATCH_FOLDER_MISSING, LC.Service);
+                                    fileConfig1.UeberwachterOrdner, LL.Low, LT.Warning,
+                                    Logger.ServiceTransfer.WATCH_FOLDER_MISSING, LC.ServiceManager);
 
                                 Abort(202008);
                             }
@@ -217,8 +217,8 @@ namespace OBVOVO.EZVTransfer.Service
                                     fileConfig1.Sicherungsordner)
                                 )
                             {
-                                Logger.Log("Überwachter Ordner = Sicherungsordner", LL.ERROR, LT.FILE,
-                                    Logger.ServiceTransfer.WATCH_FOLDER_EQ_BACKUP_FOLDER, LC.Service);
+                                Logger.Log("Überwachter Ordner = Sicherungsordner", LL.Low, LT.Warning,
+                                    Logger.ServiceTransfer.WATCH_FOLDER_EQ_BACKUP_FOLDER, LC.ServiceManager);
 
                                 Abort(202009);
                             }
@@ -234,8 +234,8 @@ namespace OBVOVO.EZVTransfer.Service
                                         DateiConfig.UeberwachungIdentisch(fileConfig1, fileConfig2)
                                         )
                                     {
-                                        Logger.Log("Überwachung schon vorhanden.", LL.ERROR, LT.FILE,
-                                            Logger.ServiceTransfer.ALREADY_WATCHED, LC.Service);
+                                        Logger.Log("Überwachung schon vorhanden.", LL.Low, LT.Warning,
+                                            Logger.ServiceTransfer.ALREADY_WATCHED, LC.ServiceManager);
 
                                         Abort(202010);
                                     }
@@ -290,7 +290,7 @@ namespace OBVOVO.EZVTransfer.Service
             lock (_lock)
             {
                 Logger.Log("Dateiänderung: " + e.FullPath, 
-                    LL.ERROR, LT.MAIL, Logger.ServiceTransfer.WATCHER_CHANGE, LC.Service);
+                    LL.Low, LT.Info, Logger.ServiceTransfer.WATCHER_CHANGE, LC.ServiceManager);
             
                 if (File.Exists(e.FullPath))
                 {
@@ -308,8 +308,8 @@ namespace OBVOVO.EZVTransfer.Service
             {
                 try
                 {
-                    Logger.Log("Starte Reorg", LL.ERROR, LT.MAIL,
-                        Logger.ServiceTransfer.REORG_START, LC.Service);
+                    Logger.Log("Starte Reorg", LL.Low, LT.Info,
+                        Logger.ServiceTransfer.REORG_START, LC.ServiceManager);
 
                     foreach (DateiConfig dateiConfig in _config.DateiConfigs)
                     {
@@ -321,22 +321,22 @@ namespace OBVOVO.EZVTransfer.Service
                         }
                     }
 
-                    Logger.Log("Reorg beendet", LL.ERROR, LT.MAIL,
-                        Logger.ServiceTransfer.REORGE_FINISH, LC.Service);
+                    Logger.Log("Reorg beendet", LL.Low, LT.Info,
+                        Logger.ServiceTransfer.REORGE_FINISH, LC.ServiceManager);
 
                     _timer.Interval = REORG_INTERVAL;
                 }
                 catch (Exception ex)
                 {
                     Logger.Log(ex, "Failed to execute reorganisation", Logger.ServiceTransfer.REORG_ERROR,
-                        LC.Service);
+                        LC.ServiceManager);
                 }
             }
         }
 
         private void reorg_Fertig(object sender, Reorg.FertigEventArgs e)
         {
-            Logger.Log(e.Message, LL.ERROR, LT.MAIL, Logger.ServiceTransfer.REORG_RESULT, LC.Service);
+            Logger.Log(e.Message, LL.Low, LT.Info, Logger.ServiceTransfer.REORG_RESULT, LC.ServiceManager);
         }
 
         protected override void Dispose(bool disposing)

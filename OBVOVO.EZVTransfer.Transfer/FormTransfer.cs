@@ -263,7 +263,7 @@ namespace OBVOVO.EZVTransfer.Transfer
 			}
 			catch (Exception e2)
 			{
-				Logger.Log(e2, 3, LC.FTPSend);
+				Logger.Log(e2, 3, LC.TransferForm);
 				ErrorBox("Fehler beim Übertragen der Dateien:\n\n" + e2.Message);
 			}
 		}

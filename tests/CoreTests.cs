@@ -19,7 +19,7 @@ namespace OBVOVO.EZVTransfer.Tests
             UserConfig conf = UserConfig.GetInstance();
             conf.Server = "as400";
             conf.Pwd = "Geheim!1";
-            conf.LogLevel = LL.Hoch;
+            conf.LogLevel = LL.High;
             conf.DateiConfigs.Add(dc);
             Assert.True(conf.Save(pfad));
 

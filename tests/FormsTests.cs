@@ -42,7 +42,7 @@ namespace OBVOVO.EZVTransfer.Tests
                 neu.Controls["txtDateityp"].Text = "dat";
                 ((NumericUpDown)neu.Controls["nudReorgLimit"]).Value = 40;
                 ((CheckBox)neu.Controls["cckUseReorg"]).Checked = true;
-                Hilfe.Rufe(form, "setLog", LL.Hoch);
+                Hilfe.Rufe(form, "setLog", LL.High);
                 Hilfe.Rufe(form, "formToConfig");
                 Assert.True(UserConfig.GetInstance().Save(UserConfig.SavePath));
             }

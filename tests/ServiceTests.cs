@@ -119,7 +119,7 @@ namespace OBVOVO.EZVTransfer.Tests
             string ordner = Hilfe.NeuerOrdner();
             UserConfig conf = Hilfe.Einstellungen(Path.Combine(ordner, "config.xml"));
             conf.WatchDelay = 0;
-            conf.LogLevel = LL.Normal; // Niedrig: nur Fehler protokollieren
+            conf.LogLevel = LL.Low; // Niedrig: nur Fehler protokollieren
             ExFSW watcher = new ExFSW(ordner, "*.sta");
             watcher.SleepDuration = 1;
             ConcurrentDictionary<string, bool> gemeldet = new ConcurrentDictionary<string, bool>();

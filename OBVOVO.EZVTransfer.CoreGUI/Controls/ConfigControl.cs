@@ -249,7 +249,7 @@ namespace OBVOVO.EZVTransfer.CoreGUI
             }
             catch (Exception exe)
             {
-                Logger.Log(exe, "Ungültige Größe für reorg_limit", 1, LC.XML);
+                Logger.Log(exe, "Ungültige Größe für reorg_limit", 1, LC.CoreGUIConfigControl);
                 cckDelReorg.Checked = art.Reorg = false;
                 nudDelReorg.Value = art.ReorgLimit = 365;
             }
