@@ -79,7 +79,7 @@ namespace OBVOVO.EZVTransfer.Config {
         /// <param name="art">Karteikarte die hinzugefügt werden soll.</param>
         private void addTab(DateiConfig art) {
             System.Windows.Forms.TabPage karteikarte = new TabPage(art.Text);
-            karteikarte.ToolTipText = art.OrignialText;
+            karteikarte.ToolTipText = art.OriginalText;
             karteikarte.Location = new System.Drawing.Point(4, 22);
             karteikarte.Padding = new Padding(3);
             karteikarte.Size = new System.Drawing.Size(548, 116);
@@ -254,7 +254,7 @@ namespace OBVOVO.EZVTransfer.Config {
                 setHelpString(txtProgParameter, "Eintragen des Benutzer (User) der für die Übertragung verantwortlich ist. Dieser User muss als EZV – User in den Stammdaten hinterlegt sein! (max. 10 Zeichen)");                    // Programmparameter  
             } catch (Exception e) {
                 Logger.Log(e, 1, LC.ConfigForm);
-                WarningBox(String.Format("Folgende Konfiguration konnte nicht geladen werden:\n\t{0}", art.OrignialText));
+                WarningBox(String.Format("Folgende Konfiguration konnte nicht geladen werden:\n\t{0}", art.OriginalText));
             }
         }
 
@@ -296,7 +296,7 @@ namespace OBVOVO.EZVTransfer.Config {
                 dc.AS400Programm = page.Controls["txtAS400Prog"].Text;
                 dc.Dateityp = page.Controls["txtDateityp"].Text;
                 dc.OrdnerUeberwachen = ((CheckBox)page.Controls["cckMonitorFolder"]).Checked;
-                dc.OrignialText = page.ToolTipText;
+                dc.OriginalText = page.ToolTipText;
                 dc.Sicherungsordner = page.Controls["txtBakOrdner"].Text;
                 dc.UeberwachterOrdner = page.Controls["txtMonitoredFolder"].Text;
                 dc.ZielDatei = page.Controls["txtZielDatei"].Text;
@@ -357,7 +357,7 @@ namespace OBVOVO.EZVTransfer.Config {
             FormTabname f = new FormTabname();
             if (f.ShowDialog() == DialogResult.OK) {
                 DateiConfig dc = new DateiConfig();
-                dc.OrignialText = f.Eingabe;
+                dc.OriginalText = f.Eingabe;
                 configControl.AddTab(dc);
                 Changed = true;
             }
@@ -373,10 +373,10 @@ namespace OBVOVO.EZVTransfer.Config {
             System.Windows.Forms.TabPage karte = (System.Windows.Forms.TabPage)tp;
             DateiConfig dc = (DateiConfig)karte.Tag;
             FormTabname f = new FormTabname();
-            f.Eingabe = dc.OrignialText;
+            f.Eingabe = dc.OriginalText;
             if (f.ShowDialog() == DialogResult.OK) { // oky -> Name setzen
-                dc.OrignialText = f.Eingabe;
-                karte.ToolTipText = dc.OrignialText;
+                dc.OriginalText = f.Eingabe;
+                karte.ToolTipText = dc.OriginalText;
                 karte.Text = dc.Text;
                 Changed = true;
             }
@@ -393,7 +393,7 @@ namespace OBVOVO.EZVTransfer.Config {
             DateiConfig dc = (DateiConfig)karte.Tag;
             statbarMsg.Text = "Löschen bestätigen";
             // Sicherheitsfrage
-            if (MessageBox.Show("Möchten Sie wirklich die folgende Konfiguratin löschen?\n\n" + dc.OrignialText,
+            if (MessageBox.Show("Möchten Sie wirklich die folgende Konfiguratin löschen?\n\n" + dc.OriginalText,
                 AppConfig.AppName + " - Bestätigen",
                 MessageBoxButtons.YesNoCancel,
                 MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1 ) == DialogResult.Yes) {

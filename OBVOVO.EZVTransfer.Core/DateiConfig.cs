@@ -37,7 +37,7 @@ namespace OBVOVO.EZVTransfer.Core
       }
 
       [XmlElement("text")]
-      public string OrignialText
+      public string OriginalText
       {
          get { return _text; }
          set { _text = (value ?? "").Trim(); }
@@ -59,11 +59,11 @@ namespace OBVOVO.EZVTransfer.Core
       [XmlElement("watching_folder")]
       public bool OrdnerUeberwachen
       {
-         get { return _orderUeberwachen; }
-         set { _orderUeberwachen = value; }
+         get { return _ordnerUeberwachen; }
+         set { _ordnerUeberwachen = value; }
       }
 
-      private bool _orderUeberwachen = false;
+      private bool _ordnerUeberwachen = false;
 
       /// <summary>
       /// Gibt den Ordner an, der überwacht werden soll.

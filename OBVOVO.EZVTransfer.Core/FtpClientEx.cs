@@ -170,14 +170,14 @@ namespace OBVOVO.EZVTransfer.Core
         }
         private void loescheDateien(string[] dateien, Boolean dateienLoeschen, string sicherungsordner)
         {
-            string str = String.Format("{0}{1}_", PathHelper.AddDS(sicherungsordner),
+            string sicherung = String.Format("{0}{1}_", PathHelper.AddDS(sicherungsordner),
                 DateTime.Now.ToString(AppConfig.BackupDateTimeFormat));
             foreach (string file in dateien)
             {
                 try
                 {
-                    if (dateienLoeschen) File.Move(file, str + Path.GetFileName(file));
-                    else File.Copy(file, str + Path.GetFileName(file));
+                    if (dateienLoeschen) File.Move(file, sicherung + Path.GetFileName(file));
+                    else File.Copy(file, sicherung + Path.GetFileName(file));
                 }
                 catch (Exception ex)
                 {

@@ -214,7 +214,7 @@ namespace OBVOVO.EZVTransfer.Core
             public const int WATCH_FOLDER_MISSING = 8;
             public const int WATCH_FOLDER_EQ_BACKUP_FOLDER = 9;
             public const int ALREADY_WATCHED = 10;
-            public const int REORGE_FINISH = 11;
+            public const int REORG_FINISH = 11;
             public const int REORG_ERROR = 12;
             public const int REORG_RESULT = 13;
             public const int DO_WORK_ABORT = 17;

@@ -126,26 +126,26 @@ namespace OBVOVO.EZVTransfer.Core
             {
                 Int32 currentFile = 0;
                 Int32 geloescht = 0;
-                foreach (string file2 in fileList)
+                foreach (string file in fileList)
                 {
                     currentFile++;
                     try
                     {
-                        File.Delete(file2);
+                        File.Delete(file);
                         geloescht++;
                     }
                     catch (Exception ex)
                     {
-                        Logger.Log(ex, "Datei konnte nicht gelöscht werden: " + file2, LT.Warning, LC.CoreReorg);
+                        Logger.Log(ex, "Datei konnte nicht gelöscht werden: " + file, LT.Warning, LC.CoreReorg);
                     }
 
                     if (Fortschritt != null)
                     {
-                        Int32 first = (Int32)(((double)currentFile / (double)fileCount) * 100.0);
-                        if (first > 100)
-                            first = 100;
+                        Int32 prozent = (Int32)(((double)currentFile / (double)fileCount) * 100.0);
+                        if (prozent > 100)
+                            prozent = 100;
 
-                        Fortschritt(this, new FortschrittEventArgs(first));
+                        Fortschritt(this, new FortschrittEventArgs(prozent));
                     }
                 }
 

@@ -112,7 +112,7 @@ namespace OBVOVO.EZVTransfer.Service
         private void _watch()
         {
             int i, t;
-            FileSystemEventArgs o;
+            FileSystemEventArgs entry;
             int delay = UserConfig.GetInstance().WatchDelay * 1000;
             while (_run)
             {
@@ -121,26 +121,26 @@ namespace OBVOVO.EZVTransfer.Service
                     System.Threading.Thread.Sleep(delay);
                     lock (_queue)
                     {
-                        o = _queue[i];
+                        entry = _queue[i];
                     }
                     try
                     {
-                        File.Open(o.FullPath, FileMode.Open, FileAccess.Read, FileShare.None).Close();
+                        File.Open(entry.FullPath, FileMode.Open, FileAccess.Read, FileShare.None).Close();
 
                         lock (_queue)
                         {
                             _queue.RemoveAt(i); i--; t--;
                         }
 
-                        Logger.Log(String.Format("fire complete event [{0}] for {1}", o.ChangeType, o.FullPath),
+                        Logger.Log(String.Format("fire complete event [{0}] for {1}", entry.ChangeType, entry.FullPath),
                                    1, LC.ServiceExFSW);
 
-                        switch (o.ChangeType)
+                        switch (entry.ChangeType)
                         {
                             case WatcherChangeTypes.Changed:
                                 if (this.ChangedComplete != null)
                                 {
-                                    this.ChangedComplete(this, o);
+                                    this.ChangedComplete(this, entry);
                                 }
 
                                 break;
@@ -148,7 +148,7 @@ namespace OBVOVO.EZVTransfer.Service
                             case WatcherChangeTypes.Created:
                                 if (this.CreatedComplete != null)
                                 {
-                                    this.CreatedComplete(this, o);
+                                    this.CreatedComplete(this, entry);
                                 }
 
                                 break;
@@ -156,7 +156,7 @@ namespace OBVOVO.EZVTransfer.Service
                             case WatcherChangeTypes.Renamed:
                                 if (this.RenamedComplete != null)
                                 {
-                                    this.RenamedComplete(this, o);
+                                    this.RenamedComplete(this, entry);
                                 }
 
                                 break;
@@ -164,7 +164,7 @@ namespace OBVOVO.EZVTransfer.Service
                     }
                     catch (FileNotFoundException e)
                     {
-                        Logger.Log(e, "file not found: " + o.FullPath, LL.High, LT.Info,
+                        Logger.Log(e, "file not found: " + entry.FullPath, LL.High, LT.Info,
                             Logger.ExFSW.FILE_NOT_FOUND, LC.ServiceExFSW);
 
                         lock (_queue)
@@ -174,7 +174,7 @@ namespace OBVOVO.EZVTransfer.Service
                     }
                     catch (IOException e)
                     {
-                        Logger.Log(e, "cannot access file: " + o.FullPath, LL.High, LT.Info,
+                        Logger.Log(e, "cannot access file: " + entry.FullPath, LL.High, LT.Info,
                             Logger.ExFSW.IO_EXCEPTION, LC.ServiceExFSW);
                     }
                     catch (Exception e)
@@ -206,9 +206,9 @@ namespace OBVOVO.EZVTransfer.Service
 
             lock (_queue)
             {
-                foreach (FileSystemEventArgs ex in _queue)
+                foreach (FileSystemEventArgs queued in _queue)
                 {
-                    if (e.FullPath == ex.FullPath && e.ChangeType == ex.ChangeType)
+                    if (e.FullPath == queued.FullPath && e.ChangeType == queued.ChangeType)
                     {
                         return;
                     }

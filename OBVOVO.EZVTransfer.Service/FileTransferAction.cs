@@ -64,20 +64,20 @@ namespace OBVOVO.EZVTransfer.Service
 
         public override bool Equals(object obj)
         {
-            FileTransferAction obj2 = obj as FileTransferAction;
-            if (obj2 == null)
+            FileTransferAction other = obj as FileTransferAction;
+            if (other == null)
             {
                 return false;
             }
 
-            if (_filenames.Length != obj2._filenames.Length)
+            if (_filenames.Length != other._filenames.Length)
             {
                 return false;
             }
 
             for (int i = 0, t = _filenames.Length; i < t; i++)
             {
-                if (!PathHelper.PathsAreEquivalent(_filenames[i], obj2._filenames[i]))
+                if (!PathHelper.PathsAreEquivalent(_filenames[i], other._filenames[i]))
                 {
                     return false;
                 }

@@ -322,7 +322,7 @@ namespace OBVOVO.EZVTransfer.Service
                     }
 
                     Logger.Log("Reorg beendet", LL.Low, LT.Info,
-                        Logger.ServiceTransfer.REORGE_FINISH, LC.ServiceManager);
+                        Logger.ServiceTransfer.REORG_FINISH, LC.ServiceManager);
 
                     _timer.Interval = REORG_INTERVAL;
                 }

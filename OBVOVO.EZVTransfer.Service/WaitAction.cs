@@ -18,8 +18,8 @@ namespace OBVOVO.EZVTransfer.Service
 
         public override bool Equals(object obj)
         {
-            WaitAction obj2 = obj as WaitAction;
-            return obj2 != null && _waitTime == obj2._waitTime;         
+            WaitAction other = obj as WaitAction;
+            return other != null && _waitTime == other._waitTime;         
         }
     }
 }

@@ -112,7 +112,7 @@ namespace OBVOVO.EZVTransfer.Transfer
 		/// <summary>
 		/// Gibt die aktuell angezeigte Konfigurationsseite zurück
 		/// </summary>
-		private DateiConfig aktulleConfig
+		private DateiConfig aktuelleConfig
 		{
 			get
 			{
@@ -201,7 +201,7 @@ namespace OBVOVO.EZVTransfer.Transfer
 
 		private void btnAddFromStd_Click(object sender, EventArgs e)
 		{
-			DateiConfig conf = aktulleConfig;
+			DateiConfig conf = aktuelleConfig;
 			if (conf == null)
 			{
 				WarningBox("Bitte wählen Sie erst eine Konfiguration aus.\n(Dazu einfach die entsprechende Reigsterkarte anklicken.)");
@@ -212,7 +212,7 @@ namespace OBVOVO.EZVTransfer.Transfer
 
 		private void btnAddFromBackup_Click(object sender, EventArgs e)
 		{
-			DateiConfig conf = aktulleConfig;
+			DateiConfig conf = aktuelleConfig;
 			if (conf == null)
 			{
 				WarningBox("Bitte wählen Sie erst eine Konfiguration aus.\n(Dazu einfach die entsprechende Reigsterkarte anklicken.)");
@@ -234,7 +234,7 @@ namespace OBVOVO.EZVTransfer.Transfer
 				WarningBox("Ungültige Einstellungen: Zielsystem fehlt.");
 				return;
 			}
-			DateiConfig conf = aktulleConfig;
+			DateiConfig conf = aktuelleConfig;
 			if (conf == null)
 			{
 				WarningBox("Bitte wählen Sie eine Datei-Konfiguration aus.");
@@ -257,14 +257,14 @@ namespace OBVOVO.EZVTransfer.Transfer
 				_ftp.DateienSenden(conf, dateien.ToArray());
 				lbxDateien.Items.Clear();
 			}
-			catch (global::Core.TargetFileNotEmptyEx e1)
+			catch (global::Core.TargetFileNotEmptyEx ex)
 			{
-				ErrorBox("Fehler beim Übertragen der Dateien:\n\nDie Zieldatei ist nicht leer: " + e1.TargetFile);
+				ErrorBox("Fehler beim Übertragen der Dateien:\n\nDie Zieldatei ist nicht leer: " + ex.TargetFile);
 			}
-			catch (Exception e2)
+			catch (Exception ex)
 			{
-				Logger.Log(e2, 3, LC.TransferForm);
-				ErrorBox("Fehler beim Übertragen der Dateien:\n\n" + e2.Message);
+				Logger.Log(ex, 3, LC.TransferForm);
+				ErrorBox("Fehler beim Übertragen der Dateien:\n\n" + ex.Message);
 			}
 		}
 

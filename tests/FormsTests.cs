@@ -15,7 +15,7 @@ namespace OBVOVO.EZVTransfer.Tests
         private static DateiConfig[] zweiKonfigurationen(string basis)
         {
             DateiConfig b = Hilfe.StaConfig(Path.Combine(basis, "zwei"));
-            b.OrignialText = "Zweite";
+            b.OriginalText = "Zweite";
             b.Dateityp = "mt9";
             return new[] { Hilfe.StaConfig(basis), b };
         }
@@ -37,7 +37,7 @@ namespace OBVOVO.EZVTransfer.Tests
                 cc.tabConfig.TabPages[1].Controls["txtZielDatei"].Text = "BIB/DATEI";
                 Hilfe.Rufe(form, "tsmiConfigLogMedium_Click", null, EventArgs.Empty); // schon gewählt
                 Assert.True(Hilfe.Feld<bool>(form, "_changed")); // die Änderung bleibt zu speichern
-                cc.AddTab(new DateiConfig { OrignialText = "Neu" }); // wie "Einstellung hinzufügen"
+                cc.AddTab(new DateiConfig { OriginalText = "Neu" }); // wie "Einstellung hinzufügen"
                 TabPage neu = cc.tabConfig.TabPages[2];
                 neu.Controls["txtDateityp"].Text = "dat";
                 ((NumericUpDown)neu.Controls["nudReorgLimit"]).Value = 40;
@@ -51,7 +51,7 @@ namespace OBVOVO.EZVTransfer.Tests
             UserConfig conf = UserConfig.GetInstance();
             Assert.Equal(3, conf.DateiConfigs.Count);
             Assert.Equal("BIB/DATEI", conf.DateiConfigs[1].ZielDatei);
-            Assert.Equal("Neu", conf.DateiConfigs[2].OrignialText);
+            Assert.Equal("Neu", conf.DateiConfigs[2].OriginalText);
             Assert.Equal("dat", conf.DateiConfigs[2].Dateityp);
             Assert.True(conf.DateiConfigs[2].Reorg);
             Assert.Equal(40, conf.DateiConfigs[2].ReorgLimit);

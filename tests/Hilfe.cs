@@ -52,7 +52,7 @@ namespace OBVOVO.EZVTransfer.Tests
         public static DateiConfig StaConfig(string basis)
         {
             DateiConfig dc = new DateiConfig();
-            dc.OrignialText = "Kontoauszüge";
+            dc.OriginalText = "Kontoauszüge";
             dc.Dateityp = "sta";
             dc.ZielDatei = Ziel;
             dc.AS400Programm = "E17BASE/EZ00100C";

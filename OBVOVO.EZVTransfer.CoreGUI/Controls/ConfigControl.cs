@@ -38,25 +38,25 @@ namespace OBVOVO.EZVTransfer.CoreGUI
 
         private void _enable(Control control, bool val)
         {
-            foreach (Control sp in control.Controls)
+            foreach (Control element in control.Controls)
             {
-                if (sp is GroupBox)
+                if (element is GroupBox)
                 {
-                    _enable(sp, val);
+                    _enable(element, val);
                     continue;
                 }
 
-                if (sp is TabControl)
+                if (element is TabControl)
                 {
-                    foreach (TabPage tab in ((TabControl)sp).TabPages)
+                    foreach (TabPage tab in ((TabControl)element).TabPages)
                     {
                         _enable(tab, val);
                     }
                     continue;
                 }
 
-                if (_eigenesElement(sp.Name))
-                    sp.Enabled = val;
+                if (_eigenesElement(element.Name))
+                    element.Enabled = val;
             }
         }
 
@@ -80,9 +80,9 @@ namespace OBVOVO.EZVTransfer.CoreGUI
             control.Padding = new Padding((int)Math.Round(control.Padding.Left * x), (int)Math.Round(control.Padding.Top * y), (int)Math.Round(control.Padding.Right * x), (int)Math.Round(control.Padding.Bottom * y));
 
             // rekursiv für jedes Child-Control
-            foreach (Control sp in control.Controls)
+            foreach (Control element in control.Controls)
             {
-                ScaleControl(sp);
+                ScaleControl(element);
             }
         }
 
@@ -96,7 +96,7 @@ namespace OBVOVO.EZVTransfer.CoreGUI
         public void AddTab(DateiConfig art)
         {
             TabPage newPage = new TabPage(art.Text);
-            newPage.ToolTipText = art.OrignialText;
+            newPage.ToolTipText = art.OriginalText;
 
             newPage.Location = new System.Drawing.Point(4, 22);
             newPage.Padding = new System.Windows.Forms.Padding(3);
@@ -247,9 +247,9 @@ namespace OBVOVO.EZVTransfer.CoreGUI
             {
                 nudDelReorg.Value = art.ReorgLimit;
             }
-            catch (Exception exe)
+            catch (Exception ex)
             {
-                Logger.Log(exe, "Ungültige Größe für reorg_limit", 1, LC.CoreGUIConfigControl);
+                Logger.Log(ex, "Ungültige Größe für reorg_limit", 1, LC.CoreGUIConfigControl);
                 cckDelReorg.Checked = art.Reorg = false;
                 nudDelReorg.Value = art.ReorgLimit = 365;
             }
