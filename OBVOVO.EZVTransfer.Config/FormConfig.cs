@@ -365,12 +365,11 @@ namespace OBVOVO.EZVTransfer.Config {
         }
         private void tsmiConfigRename_Click(object sender, EventArgs e) {
             // Tab ermitteln
-            System.Windows.Forms.TabPage tp = configControl.tabConfig.SelectedTab;
-            if (tp == null) {
+            TabPage karte = configControl.tabConfig.SelectedTab;
+            if (karte == null) {
                 WarningBox("Bitte wählen Sie erst eine Konfiguration aus.\n\n(Dazu einfach die entsprechende Registerkarte anklicken.)");
                 return;
             }
-            System.Windows.Forms.TabPage karte = (System.Windows.Forms.TabPage)tp;
             DateiConfig dc = (DateiConfig)karte.Tag;
             FormTabname f = new FormTabname();
             f.Eingabe = dc.OriginalText;
@@ -384,12 +383,11 @@ namespace OBVOVO.EZVTransfer.Config {
         }
         private void tsmiConfigDelete_Click(object sender, EventArgs e) {
             // Tab ermitteln
-            System.Windows.Forms.TabPage tp = configControl.tabConfig.SelectedTab;
-            if (tp == null) {
+            TabPage karte = configControl.tabConfig.SelectedTab;
+            if (karte == null) {
                 WarningBox("Bitte wählen Sie erst eine Konfiguration aus.\n\n(Dazu einfach die entsprechende Registerkarte anklicken.)");
                 return;
             }
-            System.Windows.Forms.TabPage karte = (System.Windows.Forms.TabPage)tp;
             DateiConfig dc = (DateiConfig)karte.Tag;
             statbarMsg.Text = "Löschen bestätigen";
             // Sicherheitsfrage

@@ -70,7 +70,7 @@ namespace OBVOVO.EZVTransfer.Core
             hasher.Clear();
 
             MemoryStream mstream = new MemoryStream(Convert.FromBase64String(s));
-            byte[] iv = new byte[16];
+            byte[] iv = new byte[lengthIV];
 
             mstream.Read(iv, 0, lengthIV);
 

@@ -81,11 +81,11 @@ namespace OBVOVO.EZVTransfer.Core
 
                 // 6. Dateiname holen, Größe holen(um prüfen zu können, ob es eine entsprechende Remotedatei gibt)
                 notify("Senden", "Zieldatei prüfen");
-                string tempOut = System.IO.Path.GetTempFileName();
+                string tempOut = Path.GetTempFileName();
                 Download(name, tempOut); // name ist der Name der Zieldatei
                 long fileZieldateiSize = new FileInfo(tempOut).Length;
                 Logger.Log("Size of target file [" + dc.ZielDatei + "] is [" + fileZieldateiSize.ToString() + "]", (int)LE.FTP_SIZE_CHECK_BEFORE_SENDING, LC.CoreFtpClientEx);
-                try { System.IO.File.Delete(tempOut); }
+                try { File.Delete(tempOut); }
                 catch (Exception ex) { Logger.Log(ex, LL.Medium, LT.Warning, (int)LE.OPERATION_OVERHEAD, LC.CoreFtpClientEx); }
 
                 // 7. Wenn existierend, Fehlermeldung mit Möglichkeit mit oder ohne FTPLösch absenden
@@ -123,7 +123,7 @@ namespace OBVOVO.EZVTransfer.Core
                 loescheDateien(dateien, UserConfig.GetInstance().AlteDateienLoeschen, dc.Sicherungsordner);
                 notify("EZV", "Bereit");
             }
-            catch (Exception ex)
+            catch
             {
                 try
                 {
@@ -144,12 +144,11 @@ namespace OBVOVO.EZVTransfer.Core
         {
             // Zu sendende Dateien in eine Datei kopieren.
             string fileToUpload = Path.GetTempFileName();
-            StreamWriter swToUpl = null;
             StreamReader srFileToRead = null;
 
             Encoding enc = Encoding.Default; // ANSI
 
-            swToUpl = new StreamWriter(fileToUpload, true, enc);
+            StreamWriter swToUpl = new StreamWriter(fileToUpload, true, enc);
             try
             {
                 foreach (string file in dateien)

@@ -141,7 +141,7 @@ namespace OBVOVO.EZVTransfer.Core
 
                     if (Fortschritt != null)
                     {
-                        Int32 prozent = (Int32)(((double)currentFile / (double)fileCount) * 100.0);
+                        Int32 prozent = (Int32)(((double)currentFile / fileCount) * 100.0);
                         if (prozent > 100)
                             prozent = 100;
 

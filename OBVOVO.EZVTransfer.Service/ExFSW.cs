@@ -118,7 +118,7 @@ namespace OBVOVO.EZVTransfer.Service
             {
                 for (i = 0, t = _queue.Count; i < t; i++)
                 {
-                    System.Threading.Thread.Sleep(delay);
+                    Thread.Sleep(delay);
                     lock (_queue)
                     {
                         entry = _queue[i];

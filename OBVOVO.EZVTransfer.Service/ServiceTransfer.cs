@@ -144,7 +144,7 @@ namespace OBVOVO.EZVTransfer.Service
 
         private void RestlessSleep(int secondsTimeout)
         {
-            long ticks = DateTime.Now.Ticks + secondsTimeout * 1000L * 10000L;
+            long ticks = DateTime.Now.Ticks + secondsTimeout * TimeSpan.TicksPerSecond;
             while (_isRunning && DateTime.Now.Ticks < ticks)
             {
                 Thread.Sleep(100);
@@ -294,8 +294,7 @@ namespace OBVOVO.EZVTransfer.Service
             
                 if (File.Exists(e.FullPath))
                 {
-                    DateiConfig config;
-                    config = (DateiConfig)((ExFSW)sender).Tag;
+                    DateiConfig config = (DateiConfig)((ExFSW)sender).Tag;
 
                     _actionQueue.EnqueueOnce(new FileTransferAction(_config, config, e.FullPath));
                 }

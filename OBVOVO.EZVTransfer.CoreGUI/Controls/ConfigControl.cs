@@ -242,7 +242,7 @@ namespace OBVOVO.EZVTransfer.CoreGUI
             nudDelReorg.TabIndex = 110;
             nudDelReorg.Increment = 1;
             nudDelReorg.Minimum = 7;
-            nudDelReorg.Maximum = 365;
+            nudDelReorg.Maximum = DateiConfig.MAX_REORG;
             try
             {
                 nudDelReorg.Value = art.ReorgLimit;
@@ -251,7 +251,7 @@ namespace OBVOVO.EZVTransfer.CoreGUI
             {
                 Logger.Log(ex, "Ungültige Größe für reorg_limit", 1, LC.CoreGUIConfigControl);
                 cckDelReorg.Checked = art.Reorg = false;
-                nudDelReorg.Value = art.ReorgLimit = 365;
+                nudDelReorg.Value = art.ReorgLimit = DateiConfig.MAX_REORG;
             }
             newPage.Controls.Add(nudDelReorg);
 
