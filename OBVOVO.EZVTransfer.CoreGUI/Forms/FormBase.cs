@@ -16,7 +16,7 @@ namespace OBVOVO.EZVTransfer.CoreGUI
 
             if (synContext == null)
             {
-                // WindowFormsの時は初期化する
+                // für Windows Forms anlegen, wenn noch keiner gesetzt ist
                 synContext = new WindowsFormsSynchronizationContext();
             }
         }
